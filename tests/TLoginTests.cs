@@ -13,6 +13,8 @@ namespace QQGroup.Tests
     public class TLoginTests
     {
         const string TrialNotice = "免费试用用户只可以“连续使用5分钟、限制提取10个群的群成员、不支持导出数据功能”，若想无限制使用请联系客服购买。";
+        const string VipNotice = "普通注册用户只可以“连续使用5分钟、限制提取10个群的群成员、不支持导出数据功能”，若想无限制使用请联系客服购买。";
+        const string RepeatMessage = "同一帐号同一时间只能一人登录！！！\n如果您上次异常退出程序，请2-3分钟后尝试重新登录。";
         UserCenter.TUserInfo Info;
 
         [SetUp]
@@ -102,7 +104,7 @@ namespace QQGroup.Tests
 
         [TestCase("alice", "bad", "登录密码错误。", null)]
         [TestCase("nobody", "pw", "用户不存在。", "注册 http://127.0.0.1:8731/reg?product=10&user=nobody&oem=OEM_ID_PLACEHOLDER")]
-        [TestCase("rep", "pw", "同一帐号同一时间只能一人登录！！！\n如果您上次异常退出程序，请2-3分钟后尝试重新登录。", null)]
+        [TestCase("rep", "pw", RepeatMessage, null)]
         [TestCase("odd", "pw", "Other Error(1)", null)]
         public void FailedLoginShowsTheMessageForItsReply(string UserName, string Password, string Message, string Then)
         {
@@ -140,11 +142,7 @@ namespace QQGroup.Tests
             Assert.That(UserCenter.m_Guid, Is.EqualTo(Info.uid));
             Assert.That(Login.Login("bob", "pw", out Info), Is.False);
             UserCenter.Out();
-            Assert.That(Ui.Said, Is.EqualTo(new[] {
-                "普通注册用户只可以“连续使用5分钟、限制提取10个群的群成员、不支持导出数据功能”，若想无限制使用请联系客服购买。",
-                "用户名或密码错误",
-                "普通注册用户只可以“连续使用5分钟、限制提取10个群的群成员、不支持导出数据功能”，若想无限制使用请联系客服购买。",
-                "同一帐号同一时间只能一人登录！！！\n如果您上次异常退出程序，请2-3分钟后尝试重新登录。" }));
+            Assert.That(Ui.Said, Is.EqualTo(new[] { VipNotice, "用户名或密码错误", VipNotice, RepeatMessage }));
         }
 
         [Test]
