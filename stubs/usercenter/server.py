@@ -41,7 +41,7 @@ def login(q, rwx):
         return ['UserName or Password Error' if rwx else 'UserName Error' if account is None else 'Password Error']
     if account[2] not in UNPAID:
         return ['Other Error_1']
-    if any(user == account[0] and live(guid) for guid, (user, _) in list(sessions.items())):
+    if any(user == account[0] and time.time() - last <= SESSION_LIFE for user, last in sessions.values()):
         return ['Repeat']
     guid = uuid.uuid4().hex
     sessions[guid] = [account[0], time.time()]
