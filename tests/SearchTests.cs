@@ -38,17 +38,24 @@ namespace QQGroup.Tests
             return Info;
         }
 
+        /// <summary>Opens the main window for the user and starts a search for groups of both tables.</summary>
+        static TMainForm SearchInMainWindow(string UserName)
+        {
+            var Main = new TMainForm(LogIn(UserName));
+            Main.Show();
+            Ui.Find<TextBox>(Main, "txt_KeyWord").Text = "游戏 音乐";
+            Ui.Click(Main, "btn_Search");
+            return Main;
+        }
+
         [Test]
         public void MainWindowListsTheGroupsOfEveryTableThenMembersUpToTheLimit()
         {
-            using (var Main = new TMainForm(LogIn("main")))
+            using (var Main = SearchInMainWindow("main"))
             {
-                Main.Show();
                 var Progress = Ui.Find<ProgressBar>(Main, "prg_Progress");
                 var Search = Ui.Find<Button>(Main, "btn_Search");
                 var GetQQ = Ui.Find<Button>(Main, "btn_GetQQ");
-                Ui.Find<TextBox>(Main, "txt_KeyWord").Text = "游戏 音乐";
-                Ui.Click(Main, "btn_Search");
                 Ui.WaitFor(() => Progress.Value == 100 && Search.Enabled);
                 var Groups = Ui.Find<ListView>(Main, "lst_Group").Items.Cast<ListViewItem>().Select(i => i.Text.Substring(0, 2));
                 Assert.That(Groups.Count(g => g == "10"), Is.EqualTo(6));
@@ -66,13 +73,10 @@ namespace QQGroup.Tests
         [Test]
         public void StopEndsARunningSearch()
         {
-            using (var Main = new TMainForm(LogIn("stop")))
+            using (var Main = SearchInMainWindow("stop"))
             {
-                Main.Show();
                 var Search = Ui.Find<Button>(Main, "btn_Search");
                 var Stop = Ui.Find<Button>(Main, "btn_Stop");
-                Ui.Find<TextBox>(Main, "txt_KeyWord").Text = "游戏 音乐";
-                Ui.Click(Main, "btn_Search");
                 Ui.WaitFor(() => Stop.Enabled);
                 Ui.Click(Main, "btn_Stop");
                 Ui.WaitFor(() => Search.Enabled);
