@@ -21,8 +21,8 @@ namespace QQGroup.Tests
                 IntPtr Bitmap = GDI32.CreateCompatibleBitmap(Screen, 40, 40);
                 IntPtr Before = GDI32.SelectObject(Memory, Bitmap);
                 Assert.That(GDI32.BitBlt(Memory, 0, 0, 40, 40, Screen, 140, 140, GDI32.SRCCOPY | GDI32.CAPTUREBLT), Is.True);
-                Assert.That(GDI32.GetPixel(Memory, new Point(20, 20)), Is.EqualTo(0x563412));
-                Assert.That(GDI32.GetPixel(Screen, new Point(150, 150)), Is.EqualTo(0x563412));
+                Assert.That(GDI32.GetPixel(Memory, 20, 20), Is.EqualTo(0x563412));
+                Assert.That(GDI32.GetPixel(Screen, 150, 150), Is.EqualTo(0x563412));
                 GDI32.SelectObject(Memory, Before);
                 Assert.That(GDI32.DeleteObject(Bitmap), Is.True);
                 Assert.That(GDI32.DeleteDC(Memory), Is.Not.Zero);

@@ -108,14 +108,42 @@ namespace QQGroup.Tests
         [Test]
         public void FailedGroupCallLogsInAgainAndGoesOn()
         {
-            var Mag = new TGroupSearchMag { Tables = new List<string> { "10", "20" }, LoginUser = LogIn("relogin") };
+            var Info = LogIn("relogin");
+            var Mag = new TGroupSearchMag { Tables = new List<string> { "10", "20" }, LoginUser = Info };
             string Ended = UserCenter.m_Guid;
             UserCenter.Out();
             var Found = SearchGroups(Mag, "游戏 音乐", new List<int>());
             Assert.That(UserCenter.m_Guid, Is.Not.EqualTo(Ended).And.EqualTo(Mag.LoginUser.uid));
+            Assert.That(Found.Count(g => g.Num / 1000000 == 10), Is.EqualTo(6), "the failed page, fetched again");
             Assert.That(Found.Count(g => g.Num / 1000000 == 20), Is.EqualTo(6));
             Assert.That(Status.Last(), Is.EqualTo("群号码访问成功"));
+
+            var Members = new List<UserCenter.TQQ>();
+            var QQMag = new TQQSearchMag { LoginUser = Info };
+            QQMag.OutQQ += Members.AddRange;
+            QQMag.ShowDialog += delegate { return DialogResult.OK; };
+            QQMag.Search(new TQQSearchMag.TQQSearchSetting { GroupList = Found, SearchParam = new TQQSearchMag.TQQSearchParameter() });
+            Ui.WaitFor(() => !QQMag.IsRun);
+            Assert.That(Members.Count, Is.EqualTo(10 * 2), "asked for in the new session");
             UserCenter.Out();
+        }
+
+        [Test]
+        public void StopEndsAGroupSearchThatCannotLogInAgain()
+        {
+            var Mag = new TGroupSearchMag { Tables = new List<string> { "10" }, LoginUser = LogIn("down") };
+            bool Ended = false;
+            Mag.ChangeRun += delegate(bool Run) { Ended = !Run; };
+            Service.ServerStop();
+            try
+            {
+                Mag.Search(new TGroupSearchMag.TGroupSearchSetting { KeyWord = "游戏" });
+                Ui.WaitFor(() => Status.Count > 0);
+                Assert.That(Status[0], Is.EqualTo("群号码访问失败重试0次"));
+                Mag.Stop();
+                Ui.WaitFor(() => Ended, 10);
+            }
+            finally { Service.ServerStart(); }
         }
 
         [Test]

@@ -35,7 +35,8 @@ namespace QQGroup.Tests
             Directory.CreateDirectory(Data);
             File.WriteAllText(Path.Combine(Data, "accounts.txt"), string.Join("\n", new[] {
                 "alice\tpw\tUserType_Test", "bob\tpw\tUserType_Vip", "rep\tpw\tUserType_Test", "odd\tpw\tUnknown", "start\tpw\tUserType_Test",
-                "main\tpw\tUserType_Test", "page\tpw\tUserType_Test", "relogin\tpw\tUserType_Test", "full\tpw\tUserType_Vip", "stop\tpw\tUserType_Test" }));
+                "main\tpw\tUserType_Test", "page\tpw\tUserType_Test", "relogin\tpw\tUserType_Test", "full\tpw\tUserType_Vip", "stop\tpw\tUserType_Test",
+                "down\tpw\tUserType_Test" }));
             var Groups = new StringBuilder();
             var Members = new StringBuilder();
             Action<long, string> Group = delegate(long Num, string Name)

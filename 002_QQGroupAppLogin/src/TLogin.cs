@@ -261,9 +261,9 @@ namespace QQGroup.AppLogin
                     MsgBox.Show(MsgBox.MsgBoxType.msgInformation, this, "免费试用用户只可以“连续使用5分钟、限制提取10个群的群成员、不支持导出数据功能”，若想无限制使用请联系客服购买。");
                 else if (OutUserInfo.UserType == UserCenter.UserTypeEnum.UserType_Vip)
                     MsgBox.Show(MsgBox.MsgBoxType.msgInformation, this, "普通注册用户只可以“连续使用5分钟、限制提取10个群的群成员、不支持导出数据功能”，若想无限制使用请联系客服购买。");
-                // Saves the text boxes' contents, not the arguments, joined by an apostrophe. For
-                // example, "alice" and "pw" become alice'pw before encryption.
-                SaveSetting("bujiaqun", ProtectCredentials(txt_Username.Text + "'" + txt_Password.Text));
+                // Saves the arguments joined by an apostrophe. For example, "alice" and "pw"
+                // become alice'pw before encryption.
+                SaveSetting("bujiaqun", ProtectCredentials(UserName + "'" + Password));
                 UserInfo = OutUserInfo;
                 return true;
             }
@@ -284,6 +284,7 @@ namespace QQGroup.AppLogin
                     }
                     else tong.linkReg.Tag = RWXCom.GetOEM("reglink");
                     tong.ShowDialog();
+                    tong.Dispose();
                 }
                 else if (returnValue.Contains("Password Error"))
                     MsgBox.Show(MsgBox.MsgBoxType.msgCritical, this, "登录密码错误。");
@@ -343,6 +344,7 @@ namespace QQGroup.AppLogin
                     }
                     else tong.linkReg.Tag = RWXCom.GetOEM("reglink");
                     tong.ShowDialog();
+                    tong.Dispose();
                 }
                 else if (returnValue.Contains("Password Error"))
                     MsgBox.Show(MsgBox.MsgBoxType.msgCritical, this, "登录密码错误。");
@@ -419,14 +421,14 @@ namespace QQGroup.AppLogin
         public Rectangle TextRectangle
         {
             get { return _Rectangle; }
-            set { _Rectangle = value; ResumeLayout(); }
+            set { _Rectangle = value; Invalidate(); }
         }
 
         Rectangle _Rectangle = new Rectangle(0, 0, 100, 30);
         public Color TextColor
         {
             get { return _Color; }
-            set { _Color = value; ResumeLayout();}
+            set { _Color = value; Invalidate();}
         }
 
         Color _Color = Color.White;
@@ -439,14 +441,14 @@ namespace QQGroup.AppLogin
         public new string Text
         {
             get { return base.Text; }
-            set { base.Text = value; ResumeLayout();}
+            set { base.Text = value; Invalidate();}
         }
 
         [Browsable(true)]
         public new Font Font
         {
             get { return base.Font; }
-            set { base.Font = value; ResumeLayout();}
+            set { base.Font = value; Invalidate();}
         }
 
         /// <summary>
@@ -457,10 +459,11 @@ namespace QQGroup.AppLogin
         {
             base.OnPaint(e);
             using (StringFormat format = new StringFormat())
+            using (SolidBrush brush = new SolidBrush(_Color))
             {
                 format.Alignment = StringAlignment.Center;
                 format.LineAlignment = StringAlignment.Center;
-                e.Graphics.DrawString(Text, Font, new SolidBrush(_Color), _Rectangle, format);
+                e.Graphics.DrawString(Text, Font, brush, _Rectangle, format);
             }
         }
     }

@@ -1,6 +1,6 @@
 /*
  * Stand-in for Windows' gdi32.dll on X11 (not the real library): exactly the functions that
- * quaravel.WeChat.Core.Util.GDI32 declares, with its signatures. A DC made by CreateDC("DISPLAY")
+ * quaravel.WeChat.Core.Util.GDI32 declares, with Windows' signatures. A DC made by CreateDC("DISPLAY")
  * reads the X screen; a memory DC holds a bitmap of COLORREF (0x00BBGGRR) pixels.
  * Built by QQGroup.csproj as libgdi32x11.so; App.config maps gdi32.dll to it off Windows.
  */
@@ -12,7 +12,6 @@
 #define CAPTUREBLT 0x40000000
 #define CLR_INVALID 0xFFFFFFFF
 
-typedef struct { int x, y; } POINT;
 typedef struct { int width, height; unsigned int *pixels; } BITMAP;
 typedef struct { int screen; BITMAP *selected; } DC;
 
@@ -92,20 +91,20 @@ int BitBlt(void *hdest, int xdest, int ydest, int width, int height, void *hsour
     return 1;
 }
 
-int GetPixel(void *hdc, POINT p)
+int GetPixel(void *hdc, int x, int y)
 {
     DC *dc = hdc;
     unsigned int color;
     if (dc->screen)
     {
-        XImage *image = XGetImage(display, DefaultRootWindow(display), p.x, p.y, 1, 1, AllPlanes, ZPixmap);
+        XImage *image = XGetImage(display, DefaultRootWindow(display), x, y, 1, 1, AllPlanes, ZPixmap);
         if (!image) return (int)CLR_INVALID;
         color = colorref(image, 0, 0);
         XDestroyImage(image);
         return (int)color;
     }
-    if (!dc->selected || p.x < 0 || p.y < 0 || p.x >= dc->selected->width || p.y >= dc->selected->height) return (int)CLR_INVALID;
-    return (int)dc->selected->pixels[p.y * dc->selected->width + p.x];
+    if (!dc->selected || x < 0 || y < 0 || x >= dc->selected->width || y >= dc->selected->height) return (int)CLR_INVALID;
+    return (int)dc->selected->pixels[y * dc->selected->width + x];
 }
 
 int DeleteObject(void *object)

@@ -136,10 +136,11 @@ namespace QQGroup.AppMain.Core
                 {
                     string Table = Tables[i];
                     int Page = 1;
+                    string IsOK;
                     do
                     {
                         Thread.Sleep(1000);
-                        string IsOK = UserCenter.GetGroup(UserCenter.m_Guid, Table, SearchSetting.KeyWord, Page, SearchSetting.BigKind, SearchSetting.SmallKind, SearchSetting.Mast, SearchSetting.Range, ref Groups);
+                        IsOK = UserCenter.GetGroup(UserCenter.m_Guid, Table, SearchSetting.KeyWord, Page, SearchSetting.BigKind, SearchSetting.SmallKind, SearchSetting.Mast, SearchSetting.Range, ref Groups);
                         if (IsOK == "Success")
                         {
                             ShowSelectStart("群号码访问成功");
@@ -166,11 +167,14 @@ namespace QQGroup.AppMain.Core
                                         ShowSelectStart("群号码访问失败重试" + GetGroupCount++ + "次");
                                     }
                                     else
+                                    {
                                         ShowSelectStart("群号码访问失败重试" + (GetGroupCount++) + "次");
+                                        break;
+                                    }
                             }                           
                         }
-                        Page++;
-                    } while (Groups != null && Groups.Count >= 2000 && IsRun);
+                        if (IsOK == "Success") Page++;
+                    } while ((IsOK != "Success" || Groups != null && Groups.Count >= 2000) && IsRun);
                     e_SetProgress(Tables.Count, i);
                 }
             }

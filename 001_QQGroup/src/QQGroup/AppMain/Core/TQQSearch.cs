@@ -207,7 +207,7 @@ namespace QQGroup.AppMain.Core
                 }
                 if (!LimitReached && SearchGroups.Count > 0)
                 {
-                    string IsOK = UserCenter.GetQQ(LoginUser.uid, SearchGroups.ToArray(), SearchSetting.SearchParam.SearchAll, SearchSetting.SearchParam.Gender, SearchSetting.SearchParam.StartAge, SearchSetting.SearchParam.EndAge, SearchSetting.SearchParam.Founder, SearchSetting.SearchParam.Administrator, SearchSetting.SearchParam.Member, ref TempQQs);
+                    string IsOK = UserCenter.GetQQ(UserCenter.m_Guid, SearchGroups.ToArray(), SearchSetting.SearchParam.SearchAll, SearchSetting.SearchParam.Gender, SearchSetting.SearchParam.StartAge, SearchSetting.SearchParam.EndAge, SearchSetting.SearchParam.Founder, SearchSetting.SearchParam.Administrator, SearchSetting.SearchParam.Member, ref TempQQs);
                     if (IsOK == "SoMore")
                     {
                         e_OutQQ(TempQQs);
@@ -216,7 +216,7 @@ namespace QQGroup.AppMain.Core
                         else
                             e_ShowDialog(MsgBoxType.OK, "免费试用用户只可以提取10个群的群成员！" + "\n" + "若想无限制使用请联系客服购买。");
                     }
-                    else
+                    else if (IsOK == "Success")
                     {
                         e_OutQQ(TempQQs);
                     }

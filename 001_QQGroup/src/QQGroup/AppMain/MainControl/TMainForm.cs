@@ -118,6 +118,15 @@ namespace QQGroup.AppMain.MainControl
         {
             GroupSearch.Stop();
             QQSearch.Stop();
+            // 停止中的线程不再回到已关闭的窗口
+            GroupSearch.ChangeRun -= OnChangeRun;
+            QQSearch.ChangeRun -= OnChangeRun;
+            GroupSearch.SetProgress -= OnSetProgress;
+            QQSearch.SetProgress -= OnSetProgress;
+            GroupSearch.ShowDialog -= OnShowDialog;
+            QQSearch.ShowDialog -= OnShowDialog;
+            GroupSearch.OutGroup -= OnOutGroup;
+            QQSearch.OutQQ -= OnOutQQ;
             TGroupSearchMag.ShowSelectStart -= OnShowSelectStart;
             TQQSearchMag.ShowSelectStart -= OnShowSelectStart;
             UserCenter.Out();

@@ -20,7 +20,8 @@ namespace quaravel.WeChat.Core.Util
         [DllImport("gdi32.dll")]
         public static extern int GetPixel(
            IntPtr hdc,    // handle to DC
-           Point p
+           int nXPos,     // x-coordinate of pixel
+           int nYPos      // y-coordinate of pixel
         );
         [DllImport("gdi32.dll", EntryPoint = "CreateDCA")]
         public static extern IntPtr CreateDC(
