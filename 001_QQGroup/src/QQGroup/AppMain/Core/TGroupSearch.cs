@@ -146,6 +146,7 @@ namespace QQGroup.AppMain.Core
                             ShowSelectStart("群号码访问成功");
                             if (Groups != null && Groups.Count > 0) e_OutGroup(Groups);
                             GetGroupCount = 0;
+                            Page++;
                             Thread.Sleep(4000);
                         }
                         else
@@ -173,7 +174,6 @@ namespace QQGroup.AppMain.Core
                                     }
                             }                           
                         }
-                        if (IsOK == "Success") Page++;
                     } while ((IsOK != "Success" || Groups != null && Groups.Count >= 2000) && IsRun);
                     e_SetProgress(Tables.Count, i);
                 }
