@@ -31,7 +31,6 @@ namespace quaravel
             UserType_Test,
             /// <summary>普通注册用户</summary>
             UserType_Vip,
-            Underage = UserType_Vip,
             /// <summary>付费用户</summary>
             UserType_Paid
         }

@@ -164,7 +164,7 @@ namespace QQGroup.AppMain.Core
                                 if (IsOK.Contains("SoMore"))
                                 {
                                     e_OutQQ(TempQQs);
-                                    if (LoginUser.UserType == UserCenter.UserTypeEnum.Underage)
+                                    if (LoginUser.UserType == UserCenter.UserTypeEnum.UserType_Vip)
                                         e_ShowDialog(MsgBoxType.OK, "普通用户只可以提取10个群的群成员！" + "\n" + "若想无限制使用请联系客服购买。");
                                     else
                                         e_ShowDialog(MsgBoxType.OK, "免费试用用户只可以提取10个群的群成员！" + "\n" + "若想无限制使用请联系客服购买。");
@@ -211,7 +211,7 @@ namespace QQGroup.AppMain.Core
                     if (IsOK == "SoMore")
                     {
                         e_OutQQ(TempQQs);
-                        if (LoginUser.UserType == UserCenter.UserTypeEnum.Underage)
+                        if (LoginUser.UserType == UserCenter.UserTypeEnum.UserType_Vip)
                             e_ShowDialog(MsgBoxType.OK, "普通用户只可以提取10个群的群成员！" + "\n" + "若想无限制使用请联系客服购买。");
                         else
                             e_ShowDialog(MsgBoxType.OK, "免费试用用户只可以提取10个群的群成员！" + "\n" + "若想无限制使用请联系客服购买。");
