@@ -32,7 +32,7 @@ namespace QQGroup.AppMain.Core
 
         #region Func
 
-        private int GetGroupCount = 0;
+        private int RetryCount = 0;
 
         /// <summary>
         /// 获取群号码
@@ -145,7 +145,7 @@ namespace QQGroup.AppMain.Core
                         {
                             ShowSelectStart("群号码访问成功");
                             if (Groups != null && Groups.Count > 0) e_OutGroup(Groups);
-                            GetGroupCount = 0;
+                            RetryCount = 0;
                             Page++;
                             Thread.Sleep(4000);
                         }
@@ -165,11 +165,11 @@ namespace QQGroup.AppMain.Core
                                     if (IsLogin.Contains("Repeat"))
                                     {
                                         Thread.Sleep(30000);
-                                        ShowSelectStart("群号码访问失败重试" + GetGroupCount++ + "次");
+                                        ShowSelectStart("群号码访问失败重试" + RetryCount++ + "次");
                                     }
                                     else
                                     {
-                                        ShowSelectStart("群号码访问失败重试" + (GetGroupCount++) + "次");
+                                        ShowSelectStart("群号码访问失败重试" + (RetryCount++) + "次");
                                         break;
                                     }
                             }                           

@@ -29,7 +29,7 @@ namespace QQGroup.AppMain.Core
 
         #region Func
 
-        private int GetGroupCount = 0;
+        private int RetryCount = 0;
 
         /// <summary>
         /// 提取群成员
@@ -153,7 +153,7 @@ namespace QQGroup.AppMain.Core
                             string IsOK = UserCenter.GetQQ(UserCenter.m_Guid, SearchGroups.ToArray(), SearchSetting.SearchParam.SearchAll, SearchSetting.SearchParam.Gender, SearchSetting.SearchParam.StartAge, SearchSetting.SearchParam.EndAge, SearchSetting.SearchParam.Founder, SearchSetting.SearchParam.Administrator, SearchSetting.SearchParam.Member, ref TempQQs);
                             if (IsOK.Contains("Success"))
                             {
-                                GetGroupCount = 0;
+                                RetryCount = 0;
                                 ShowSelectStart("群成员访问成功");
                                 e_OutQQ(TempQQs);
                                 SearchGroups.Clear();
@@ -188,11 +188,11 @@ namespace QQGroup.AppMain.Core
                                             if (IsLogin.Contains("Repeat"))
                                             {
                                                 Thread.Sleep(30000);
-                                                ShowSelectStart("群成员访问失败重试" + GetGroupCount++ + "次");
+                                                ShowSelectStart("群成员访问失败重试" + RetryCount++ + "次");
                                             }
                                             else
                                             {
-                                                ShowSelectStart("群成员访问失败重试" + GetGroupCount++ + "次");
+                                                ShowSelectStart("群成员访问失败重试" + RetryCount++ + "次");
                                                 break;
                                             }
                                     }              
