@@ -102,7 +102,7 @@ namespace QQGroup.AppLogin
         /// Set only by the prefilling ShowDialog overload. When it is non-empty, TLogin_Load skips
         /// restoring saved credentials so the caller's values stay in the boxes.
         /// </summary>
-        private string IsUserName = null;
+        private string PresetUserName = null;
         #endregion
 
         #region 构造方法
@@ -137,7 +137,7 @@ namespace QQGroup.AppLogin
         {
             // Must be assigned before base.ShowDialog, because Load runs while the form is being
             // shown.
-            IsUserName = UserName;
+            PresetUserName = UserName;
             this.txt_Username.Text = UserName;
             this.txt_Password.Text = PassWord;
             var iResult = base.ShowDialog();
@@ -369,7 +369,7 @@ namespace QQGroup.AppLogin
             try
             {
                 // A caller-supplied user name takes precedence over saved credentials.
-                if (string.IsNullOrEmpty(IsUserName))
+                if (string.IsNullOrEmpty(PresetUserName))
                 {
                     string read = GetSetting("bujiaqun");
                     if (!string.IsNullOrEmpty(read))
