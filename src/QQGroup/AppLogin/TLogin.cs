@@ -20,7 +20,6 @@ using Microsoft.VisualBasic;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Security.Cryptography;
-using RWXComLibrary.APISdk.Model.UCenterOutput;
 using RWXComLibrary.APISdk.ServiceAPI;
 using QQGroup.AppObject;
 
@@ -54,8 +53,7 @@ namespace QQGroup.AppLogin
         {
             // Returns the empty default when the key is missing, which TLogin_Load treats as
             // nothing saved.
-            string read = Interaction.GetSetting("bujiaqun", "userinfo", key, "");
-            return read;
+            return Interaction.GetSetting("bujiaqun", "userinfo", key, "");
         }
 
         /// <summary>
@@ -276,11 +274,9 @@ namespace QQGroup.AppLogin
                     // GetAgentIdUtil.GetAgentId(10, user name, OEM2) when Constant.OEM2 equals the
                     // literal compared below, and from the OEM "reglink" setting otherwise.
                     frmYihaotong tong = new frmYihaotong();
-                    OutputForGetAgentId getAgentId = new OutputForGetAgentId();
                     if (Constant.OEM2 == "OEM_ID_PLACEHOLDER")
                     {
-                        getAgentId=GetAgentIdUtil.GetAgentId(10, UserName, Constant.OEM2);
-                        tong.linkReg.Tag = getAgentId.RegLink;
+                        tong.linkReg.Tag = GetAgentIdUtil.GetAgentId(10, UserName, Constant.OEM2).RegLink;
                     }
                     else tong.linkReg.Tag = RWXCom.GetOEM("reglink");
                     tong.ShowDialog();
@@ -336,11 +332,9 @@ namespace QQGroup.AppLogin
                 {
                     MsgBox.Show(MsgBox.MsgBoxType.msgCritical, this, "用户不存在。");
                     frmYihaotong tong = new frmYihaotong();
-                    OutputForGetAgentId getAgentId = new OutputForGetAgentId();
                     if (Constant.OEM2 == "OEM_ID_PLACEHOLDER")
                     {
-                        getAgentId=GetAgentIdUtil.GetAgentId(10, UserName, Constant.OEM2);
-                        tong.linkReg.Tag = getAgentId.RegLink;
+                        tong.linkReg.Tag = GetAgentIdUtil.GetAgentId(10, UserName, Constant.OEM2).RegLink;
                     }
                     else tong.linkReg.Tag = RWXCom.GetOEM("reglink");
                     tong.ShowDialog();
@@ -380,8 +374,8 @@ namespace QQGroup.AppLogin
                         // makes namepwd[1] throw after the user name is already filled; the empty
                         // catch leaves it that way.
                         string[] namepwd = read.Split('\'');
-                        this.txt_Username.Text = namepwd[0].ToString();
-                        this.txt_Password.Text = namepwd[1].ToString();
+                        this.txt_Username.Text = namepwd[0];
+                        this.txt_Password.Text = namepwd[1];
                     }
                 }
             }

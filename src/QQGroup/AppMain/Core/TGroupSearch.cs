@@ -99,11 +99,10 @@ namespace QQGroup.AppMain.Core
         /// <returns>md5</returns>
         static string UserMd5(string str)
         {
-            string cl = str;
             string pwd = "";
             System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();//实例化一个md5对像
             // 加密后是一个字节类型的数组，这里要注意编码UTF8/Unicode等的选择　
-            byte[] s = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(cl)); for (int i = 0; i < s.Length; i++)
+            byte[] s = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str)); for (int i = 0; i < s.Length; i++)
             {
                 pwd += s[i].ToString("X");//可以转为大小写
             }
