@@ -151,7 +151,7 @@ namespace QQGroup.Tests
             Ui.When<TLogin>(delegate(TLogin Login)
             {
                 Ui.Click(Login, "lbl_Reg");
-                Ui.Click(Login, "lbl_ChangePassword");
+                Ui.Click(Login, "lbl_ForgetPassword");
                 Ui.Click(Login, "lbl_UpdatePassword");
                 Ui.Click(Login, "btn_Try");
                 Ui.Click(Login, "btn_Cancel");

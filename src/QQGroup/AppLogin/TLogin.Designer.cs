@@ -37,7 +37,7 @@ namespace QQGroup.AppLogin
             this.grp_Login = new System.Windows.Forms.GroupBox();
             this.lbl_UpdatePassword = new System.Windows.Forms.LinkLabel();
             this.lbl_Reg = new System.Windows.Forms.LinkLabel();
-            this.lbl_ChangePassword = new System.Windows.Forms.LinkLabel();
+            this.lbl_ForgetPassword = new System.Windows.Forms.LinkLabel();
             this.lbl_Password = new System.Windows.Forms.Label();
             this.lbl_Username = new System.Windows.Forms.Label();
             this.txt_Password = new System.Windows.Forms.TextBox();
@@ -54,7 +54,7 @@ namespace QQGroup.AppLogin
             // 
             this.grp_Login.Controls.Add(this.lbl_UpdatePassword);
             this.grp_Login.Controls.Add(this.lbl_Reg);
-            this.grp_Login.Controls.Add(this.lbl_ChangePassword);
+            this.grp_Login.Controls.Add(this.lbl_ForgetPassword);
             this.grp_Login.Controls.Add(this.lbl_Password);
             this.grp_Login.Controls.Add(this.lbl_Username);
             this.grp_Login.Controls.Add(this.txt_Password);
@@ -91,18 +91,18 @@ namespace QQGroup.AppLogin
             this.lbl_Reg.Text = "注册账号";
             this.lbl_Reg.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lbl_Reg_LinkClicked);
             // 
-            // lbl_ChangePassword
+            // lbl_ForgetPassword
             // 
-            this.lbl_ChangePassword.AutoSize = true;
-            this.lbl_ChangePassword.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
-            this.lbl_ChangePassword.Location = new System.Drawing.Point(228, 73);
-            this.lbl_ChangePassword.Name = "lbl_ChangePassword";
-            this.lbl_ChangePassword.Size = new System.Drawing.Size(53, 12);
-            this.lbl_ChangePassword.TabIndex = 0;
-            this.lbl_ChangePassword.TabStop = true;
-            this.lbl_ChangePassword.Tag = "";
-            this.lbl_ChangePassword.Text = "忘记密码";
-            this.lbl_ChangePassword.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.LinkLabelChangePassword_LinkClicked);
+            this.lbl_ForgetPassword.AutoSize = true;
+            this.lbl_ForgetPassword.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
+            this.lbl_ForgetPassword.Location = new System.Drawing.Point(228, 73);
+            this.lbl_ForgetPassword.Name = "lbl_ForgetPassword";
+            this.lbl_ForgetPassword.Size = new System.Drawing.Size(53, 12);
+            this.lbl_ForgetPassword.TabIndex = 0;
+            this.lbl_ForgetPassword.TabStop = true;
+            this.lbl_ForgetPassword.Tag = "";
+            this.lbl_ForgetPassword.Text = "忘记密码";
+            this.lbl_ForgetPassword.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.LinkLabelForgetPassword_LinkClicked);
             // 
             // lbl_Password
             // 
@@ -221,7 +221,7 @@ namespace QQGroup.AppLogin
         private Button btn_Login;
         private Button btn_Cancel;
         private MyPicBox img_Banners;
-        private LinkLabel lbl_ChangePassword;
+        private LinkLabel lbl_ForgetPassword;
         private LinkLabel lbl_Reg;
         private LinkLabel lbl_UpdatePassword;
     }

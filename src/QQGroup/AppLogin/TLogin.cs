@@ -115,7 +115,7 @@ namespace QQGroup.AppLogin
             // whatever URL is stored in lbl_Reg.Tag here.
             this.img_Banners.Text = RWXCom.GetOEM("title");
             lbl_Reg.Tag = RWXCom.GetOEM("reglink");
-            lbl_ChangePassword.Tag = RWXCom.GetOEM("changepwlink");            
+            lbl_ForgetPassword.Tag = RWXCom.GetOEM("changepwlink");            
         }
 
         #endregion
@@ -193,7 +193,7 @@ namespace QQGroup.AppLogin
             else this.txt_Password.Focus();
         }
 
-        private void LinkLabelChangePassword_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void LinkLabelForgetPassword_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             var url = RWXCom.GetOEM("forgetpwlink");
             // An empty or missing OEM value means nothing is opened.
