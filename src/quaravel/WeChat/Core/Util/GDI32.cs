@@ -47,7 +47,7 @@ namespace quaravel.WeChat.Core.Util
         [DllImport("gdi32.dll")]
         public static extern IntPtr SelectObject(
           IntPtr hdc,        // handle to DC
-          IntPtr hObject    // ob_ject handle
+          IntPtr hObject    // object handle
         );
 
         [DllImport("gdi32.dll")]
